@@ -92,6 +92,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
+		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
