@@ -466,7 +466,7 @@ public class GUIManager : MonoBehaviour {
 				// unlockedLevels 3 with CurrentLevel 2 becomes 4. Replays change nothing.
 				if (CurrentLevel == unlockedLevels-1) {
 			unlockedLevels=unlockedLevels+1;
-			PlayerPrefs.SetInt ("UnlockedLevels", unlockedLevels);
+			PlayerPrefs.SetInt ("level", unlockedLevels-1);
 		}
 
 	}
@@ -513,12 +513,7 @@ public class GUIManager : MonoBehaviour {
 			Mission6 ();
 		}
 
-
-
-
-		// Checked after the chain above, so it also fires right after Mission6 has set
-		// CurrentLevel to 5.
-		if (CurrentLevel == 5) {
+		else if (CurrentLevel == 5) {
 			Application.LoadLevel (1);
 			GameManager.Instance.mainstate = GameManager.MainStates.MENU;
 			LoadingImg.SetActive (true);

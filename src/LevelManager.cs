@@ -36,6 +36,7 @@ public class LevelManager : MonoBehaviour {
 		totalEnems = enemiesNum;
 		// Only zombies present at Start are collected; later spawns are left out.
 		zombies=GameObject.FindGameObjectsWithTag("Enemies");
+		ActivateLevel(currlevel);
 
 		} 
 

@@ -26,6 +26,7 @@ public class StartCheck : MonoBehaviour {
 				lastrot=Camera.main.transform.rotation;
 				Camera.main.transform.position=campos.transform.position;
 				Camera.main.transform.rotation=campos.transform.rotation;
+				movePublic();
 				reset();
 				once=true;
 			}

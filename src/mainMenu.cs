@@ -32,7 +32,7 @@ public class mainMenu : MonoBehaviour {
 			PlayerPrefs.SetString("sound","on");
 		}
 		for(int i=0;i<PlayerPrefs.GetInt("level");i++){
-			
+			lockpanels[i].SetActive(false);
 		}
 		
 		// Any value other than "on", including a missing one, counts as off.
