@@ -249,6 +249,7 @@ public class JobTests
 		Assert.Equal("walk", first.GetComponent<Animator>().state);
 		Assert.False(EndCheck.Instance.start.activeSelf);
 		Assert.True(Ui.gamepanel.activeSelf);
+		Assert.Equal(new Vector3(0, 2, 4), Camera.main.transform.position);
 	}
 
 	[Fact]
@@ -313,7 +314,9 @@ public class JobTests
 		Assert.True(Vector3.Distance(zombies[0].transform.position, EndCheck.Instance.player.transform.position) < 1.01f);
 		Assert.Equal(95, EnergyManager.Instance.health);
 		Assert.Equal(0.95f, Ui.health.fillAmount, 3);
-		Engine.Step(0.1f, 16);
+		Engine.Step(0.1f, 14);
+		Assert.Equal(95, EnergyManager.Instance.health);
+		Engine.Step(0.1f, 2);
 		Assert.Equal(90, EnergyManager.Instance.health);
 
 		Shoot(zombies[0].transform.GetChild(0).GetChild(3).gameObject);
@@ -389,8 +392,9 @@ public class JobTests
 		Assert.Contains(Civilian(0).GetComponentInChildren<SkinnedMeshRenderer>().material, Civilian(0).mats);
 		Assert.Equal(new[] { 3, 3, 4, 2, 6, 1 }, Enumerable.Range(0, 6).Select(i => State(Civilian(i))));
 		Civilian(5).IsFrightened();
+		Engine.Step(0.1f, 59);
 		Assert.Equal(6, State(Civilian(5)));
-		Engine.Step(0.1f, 61);
+		Engine.Step(0.1f, 2);
 		Assert.True(State(Civilian(5)) == 4 && Civilian(5).speed == 2.5f);
 
 		var pointB = GameObject.Find("PointB").transform.position;
