@@ -90,7 +90,6 @@ public static class Scenes
 		menu.soundOffimage = new Sprite { name = "SoundOff" };
 		// lockpanels[i] covers mission i + 2; the sixth covers the slot after the last mission.
 		menu.lockpanels = Blanks("Lock", 6, true);
-		menu.coinstext = Add<Text>("Coins");
 	}
 
 	// Mission n from 0; missions 4 and 6 are inner levels, where the fight inside the train comes first.
@@ -114,7 +113,6 @@ public static class Scenes
 		ui.pausepanel = Obj("PausePanel", false);
 		ui.companel = Obj("CompletePanel", false);
 		ui.failedpanel = Obj("FailedPanel", false);
-		ui.speed = Add<Text>("Speed");
 		ui.time = Add<Text>("Time");
 		ui.targets = Add<Text>("Targets");
 		ui.health = Add<Image>("Health");
@@ -164,7 +162,6 @@ public static class Scenes
 		end.start = start;
 		end.player = player;
 		end.companel = ui.companel;
-		end.campos = Obj("EndCamPos", true, end.transform, 8, 3, 0);
 		end.pub = Obj("EndPassengers", false);
 		end.gunCanvas = Obj("GunCanvas", inner);
 		end.DoorToOpen = Obj("StationDoor");

@@ -130,9 +130,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	/// <summary>Axis-aligned boxes: rigidbodies move, triggers fire, rays hit.</summary>
@@ -180,7 +178,7 @@ namespace UnityEngine
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
-				if (near > 0 && near <= far && near < hitInfo.distance) hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+				if (near > 0 && near <= far && near < hitInfo.distance) hitInfo = new RaycastHit { collider = c, distance = near };
 			}
 			return !(hitInfo.collider is null);
 		}

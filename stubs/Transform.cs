@@ -40,7 +40,7 @@ namespace UnityEngine
 			get { return up is null ? localRotation : up.rotation * localRotation; }
 			set { localRotation = up is null ? value : Quaternion.Inverse(up.rotation) * value; }
 		}
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public int childCount { get { return children.Count; } }
 
