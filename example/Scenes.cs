@@ -113,6 +113,7 @@ public static class Scenes
 		ui.pausepanel = Obj("PausePanel", false);
 		ui.companel = Obj("CompletePanel", false);
 		ui.failedpanel = Obj("FailedPanel", false);
+		ui.speed = Add<Text>("Speed");
 		ui.time = Add<Text>("Time");
 		ui.targets = Add<Text>("Targets");
 		ui.health = Add<Image>("Health");
