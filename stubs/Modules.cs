@@ -97,7 +97,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector3 size = Vector3.one;
 
-		internal bool Live { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
 		internal Vector3 Min { get { return transform.position - Half; } }
 		internal Vector3 Max { get { return transform.position + Half; } }
 		Vector3 Half { get { var s = Vector3.Scale(size, transform.lossyScale) / 2; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
@@ -147,7 +146,7 @@ namespace UnityEngine
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++) {
 					Collider a = cols[i], b = cols[j];
-					if (!(a.isTrigger || b.isTrigger) || !a.Live || !b.Live || !Overlap(a, b)) continue;
+					if (!(a.isTrigger || b.isTrigger) || !Engine.Live(a) || !Engine.Live(b) || !Overlap(a, b)) continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b))) { Engine.Send(a.gameObject, "OnTriggerEnter", b); Engine.Send(b.gameObject, "OnTriggerEnter", a); }
 					Engine.Send(a.gameObject, "OnTriggerStay", b);
@@ -156,7 +155,7 @@ namespace UnityEngine
 			touching = now;
 		}
 
-		static Collider[] Colliders() { return Engine.objects.SelectMany(o => o.components).OfType<Collider>().Where(c => c.Live).ToArray(); }
+		static Collider[] Colliders() { return Engine.objects.SelectMany(o => o.components).OfType<Collider>().Where(Engine.Live).ToArray(); }
 
 		static bool Overlap(Collider a, Collider b)
 		{
