@@ -170,7 +170,8 @@ namespace UnityEngine
 			var d = direction.normalized;
 			foreach (var c in Colliders()) {
 				float near = float.MinValue, far = float.MaxValue;
-				float[] o = { origin.x, origin.y, origin.z }, v = { d.x, d.y, d.z }, lo = { c.Min.x, c.Min.y, c.Min.z }, hi = { c.Max.x, c.Max.y, c.Max.z };
+				Vector3 min = c.Min, max = c.Max;
+				float[] o = { origin.x, origin.y, origin.z }, v = { d.x, d.y, d.z }, lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
 				for (int i = 0; i < 3; i++) {
 					if (Math.Abs(v[i]) < 1e-9) { if (o[i] < lo[i] || o[i] > hi[i]) far = -1; continue; }
 					float t1 = (lo[i] - o[i]) / v[i], t2 = (hi[i] - o[i]) / v[i];
@@ -267,7 +268,7 @@ namespace UnityEngine.SceneManagement
 			Engine.loading = true;
 			try { sceneLoaded?.Invoke(active); }
 			finally { Engine.loading = false; }
-			foreach (var g in Engine.objects.ToArray()) foreach (var c in g.components.ToArray()) if (g.activeInHierarchy) Engine.Wake(c);
+			foreach (var g in Engine.objects.ToArray()) if (g.transform.parent is null) Engine.Activate(g);
 			op.progress = 1;
 			op.isDone = true;
 		}
