@@ -72,6 +72,7 @@ public class EndCheck : MonoBehaviour {
 					Invoke("DoorOpen",2.0f);
 
 				}
+				once=true;
 			}
 		}
 	}

@@ -283,6 +283,9 @@ public class JobTests
 		Assert.False(door.enabled);
 		Engine.Step(0.1f, 6);
 		Assert.True(door.enabled);
+		GameObject.Find("OtherTrain").transform.position = Train.transform.position;
+		Engine.Step(0.1f, 2);
+		Assert.False(end.player.activeSelf);
 
 		int ads = Ads;
 		end.isend = false;
