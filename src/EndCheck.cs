@@ -91,10 +91,11 @@ public class EndCheck : MonoBehaviour {
 		// Only the trigger marked isend can complete the level.
 		if (isend) {
 		
-			// Stores the next level index. For example, currlevel 2 saves 3, and the menu then
-			// reads 3 + 1 and unlocks four missions.
+			// Stores the next level index unless a higher one is saved. For example, currlevel 2
+			// saves 3, and the menu then reads 3 + 1 and unlocks four missions.
 			int a=LevelManager.currlevel + 1;
-			PlayerPrefs.SetInt("level",a);
+			if(a>PlayerPrefs.GetInt("level"))
+				PlayerPrefs.SetInt("level",a);
 			gunCanvas.SetActive (false);
 			companel.SetActive (true);
 			Time.timeScale = 0;

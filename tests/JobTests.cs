@@ -30,6 +30,15 @@ public class JobTests
 		Engine.Step(0.1f, 2);
 	}
 
+	// Back to the menu and into mission n by its start button, keeping the saves.
+	static void Replay(int n)
+	{
+		SceneManager.LoadScene(1);
+		Engine.Step(0.1f);
+		mainMenu.Instance.loadlevel(n);
+		Engine.Step(0.1f, 2);
+	}
+
 	static Rigidbody Train { get { return GameObject.FindGameObjectWithTag("train").GetComponent<Rigidbody>(); } }
 
 	// Drives the train into the end station and stops it there.
@@ -300,6 +309,9 @@ public class JobTests
 		Mission(3);
 		Arrive();
 		Assert.True(Ui.companel.activeSelf);
+		Assert.Equal(4, PlayerPrefs.GetInt("level"));
+		Replay(0);
+		EndCheck.Instance.levelComplete();
 		Assert.Equal(4, PlayerPrefs.GetInt("level"));
 	}
 
