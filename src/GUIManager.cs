@@ -71,7 +71,7 @@ public class GUIManager : MonoBehaviour {
 		// The save holds the next level index, and adding 1 turns it into a count; with no save,
 		// only mission 0 is open.
 		unlockedLevels = PlayerPrefs.GetInt ("level", 0)+1;
-        CurrentLevel = 0;
+        CurrentLevel = LevelManager.currlevel;
 
       
 	}

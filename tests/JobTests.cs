@@ -455,6 +455,12 @@ public class JobTests
 		Assert.Equal(1, PlayerPrefs.GetInt("level"));
 		Engine.Step(0.1f, 250);
 		Assert.InRange(pool.localScale.x, 0.15f, 0.151f);
+
+		PlayerPrefs.SetInt("level", 2);
+		Replay(2);
+		Shoot(BloodActive.Instance.Head);
+		Engine.Step(0.1f, 46);
+		Assert.Equal(3, PlayerPrefs.GetInt("level"));
 	}
 
 	[Fact]
