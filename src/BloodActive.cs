@@ -53,7 +53,7 @@ public class BloodActive : MonoBehaviour {
 
 	public void BloodSpot(){
 
-			bloodPrefab = Instantiate (bloodSpot, Head.transform.position, Quaternion.identity) as GameObject;
+			bloodPrefab = Instantiate (bloodSpot, Head.transform.position, Quaternion.identity);
 		Invoke ("gameover", 2f);
 
 	}

@@ -44,7 +44,7 @@ public class Enemies : MonoBehaviour {
 
 			anim.SetInteger("EnemyState",1);
 			CharacterController controller=this.gameObject.transform.GetComponent<CharacterController>();
-			this.gameObject.transform.transform.LookAt(movementPoint.transform);
+			this.gameObject.transform.LookAt(movementPoint.transform);
 			// SimpleMove takes units per second and applies gravity itself, so speed is not
 			// multiplied by deltaTime.
 			if(Vector3.Distance(this.gameObject.transform.position,movementPoint.transform.position)>=1.0f)

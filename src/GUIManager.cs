@@ -61,7 +61,7 @@ public class GUIManager : MonoBehaviour {
 		// at 0, so it is restored here.
 		Time.timeScale = 1;
 		// The screen stays on during play.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
 	

@@ -46,7 +46,7 @@ public class LevelManager : MonoBehaviour {
 			// Once the time scale is 0, deltaTime is 0 and the countdown stops.
 			timeForLevel -= Time.deltaTime;
 			// The int cast truncates, so 59.7 seconds shows as 00:59.
-			gameplayUI.Instance.time.text=GetTimeString((int)timeForLevel).ToString();
+			gameplayUI.Instance.time.text=GetTimeString((int)timeForLevel);
 			// End keeps the fail panel and ad to a single showing.
 			if(timeForLevel<=0.0f&&!End)
 	 		{

@@ -17,7 +17,7 @@ public class gameplayUI : MonoBehaviour {
 	}
 	void Start () {
 		// Keeps the phone screen from dimming during play.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		sound=FindObjectOfType<soundmanager1>();
 	}
 	

@@ -34,9 +34,9 @@ namespace UnityEngine
 		}
 
 		// Copies a GameObject with its components and scale; children are not copied.
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			var from = (GameObject)original;
+			var from = original as GameObject;
 			var copy = new GameObject(from.name + "(Clone)") { tag = from.tag, active = from.active };
 			copy.transform.localScale = from.transform.localScale;
 			copy.transform.position = position;
@@ -48,7 +48,7 @@ namespace UnityEngine
 				copy.components.Add(k);
 			}
 			if (copy.activeInHierarchy) Engine.Activate(copy);
-			return copy;
+			return copy as T;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
