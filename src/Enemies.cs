@@ -53,8 +53,7 @@ public class Enemies : MonoBehaviour {
 
 
 			Vector3 forward = transform.TransformDirection (Vector3.forward);
-			float curSpeed =speed;
-			controller.SimpleMove (forward * curSpeed);
+			controller.SimpleMove (forward * speed);
 			}
 			else
 			{	timeStep-=Time.deltaTime;
