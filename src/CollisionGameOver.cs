@@ -36,10 +36,10 @@ public class CollisionGameOver : MonoBehaviour {
 
 			EndCheck.Instance.hit = true;
 
-			Transform ReferColi = GameObject.FindGameObjectWithTag ("train").transform;
+			Transform train = GameObject.FindGameObjectWithTag ("train").transform;
 
-			Camera.main.transform.position = new Vector3 (ReferColi.position.x - 5f, ReferColi.position.y + 7f, ReferColi.position.z - 5f);
-			Camera.main.transform.LookAt (ReferColi.position);
+			Camera.main.transform.position = new Vector3 (train.position.x - 5f, train.position.y + 7f, train.position.z - 5f);
+			Camera.main.transform.LookAt (train.position);
 
 			GameObject.FindObjectOfType<soundmanager1> ().deactivateAllsound ();
 			GameObject.FindObjectOfType<soundmanager1> ().activateExplosionsound ();

@@ -105,13 +105,13 @@ public class Crowd : MonoBehaviour {
 			if(pA)
 			{
 			
-				Vector3 a = pointa.transform.position;
+				Vector3 target = pointa.transform.position;
 				
 				// Determine which direction to rotate towards
-				Quaternion b = Quaternion.LookRotation (a - this.transform.position, Vector3.up);
+				Quaternion rotation = Quaternion.LookRotation (target - this.transform.position, Vector3.up);
 				
 				// Slerp the rotation between the enemies current rotation and the target
-				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, b, Time.deltaTime * smooth);
+				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, rotation, Time.deltaTime * smooth);
 				// MoveTowards never overshoots the point, so the 1-unit arrival box below is
 				// always reached.
 				this.transform.position = Vector3.MoveTowards (this.transform.position, pointa.transform.position, Time.deltaTime * speed);
@@ -120,35 +120,35 @@ public class Crowd : MonoBehaviour {
 			else if(pB)
 			{
 			
-				Vector3 a = pointb.transform.position;
+				Vector3 target = pointb.transform.position;
 
 				// Determine which direction to rotate towards
-				Quaternion b = Quaternion.LookRotation (a - this.transform.position, Vector3.up);
+				Quaternion rotation = Quaternion.LookRotation (target - this.transform.position, Vector3.up);
 			
 				// Slerp the rotation between the enemies current rotation and the target
-				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, b, Time.deltaTime * smooth);
+				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, rotation, Time.deltaTime * smooth);
 				this.transform.position = Vector3.MoveTowards (this.transform.position, pointb.transform.position, Time.deltaTime * speed);
 			}
 			else if(pC)
 			{
-				Vector3 a = pointc.transform.position;
+				Vector3 target = pointc.transform.position;
 				
 				// Determine which direction to rotate towards
-				Quaternion b = Quaternion.LookRotation (a - this.transform.position, Vector3.up);
+				Quaternion rotation = Quaternion.LookRotation (target - this.transform.position, Vector3.up);
 				
 				// Slerp the rotation between the enemies current rotation and the target
-				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, b, Time.deltaTime * smooth);
+				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, rotation, Time.deltaTime * smooth);
 				this.transform.position = Vector3.MoveTowards (this.transform.position, pointc.transform.position, Time.deltaTime * speed);
 			}
 			else if(pD)
 			{
-				Vector3 a = pointd.transform.position;
+				Vector3 target = pointd.transform.position;
 				
 				// Determine which direction to rotate towards
-				Quaternion b = Quaternion.LookRotation (a - this.transform.position, Vector3.up);
+				Quaternion rotation = Quaternion.LookRotation (target - this.transform.position, Vector3.up);
 				
 				// Slerp the rotation between the enemies current rotation and the target
-				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, b, Time.deltaTime * smooth);
+				this.transform.rotation = Quaternion.Slerp (this.transform.rotation, rotation, Time.deltaTime * smooth);
 				this.transform.position = Vector3.MoveTowards (this.transform.position, pointd.transform.position, Time.deltaTime * speed);
 			}
 			// Arrival is tested on x and z only, within 1 unit; for a point at x = 10, any x from

@@ -93,9 +93,9 @@ public class EndCheck : MonoBehaviour {
 		
 			// Stores the next level index unless a higher one is saved. For example, currlevel 2
 			// saves 3, and the menu then reads 3 + 1 and unlocks four missions.
-			int a=LevelManager.currlevel + 1;
-			if(a>PlayerPrefs.GetInt("level"))
-				PlayerPrefs.SetInt("level",a);
+			int nextLevel=LevelManager.currlevel + 1;
+			if(nextLevel>PlayerPrefs.GetInt("level"))
+				PlayerPrefs.SetInt("level",nextLevel);
 			gunCanvas.SetActive (false);
 			companel.SetActive (true);
 			Time.timeScale = 0;

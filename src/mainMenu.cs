@@ -9,7 +9,7 @@ public class mainMenu : MonoBehaviour {
 	public Sprite soundOnimage,soundOffimage;
 	public GameObject[] lockpanels;
 	public Slider loadingSlider;
-	private AsyncOperation asy;
+	private AsyncOperation loading;
 	public Text coinstext;
 	public Text costtext;
 	
@@ -49,9 +49,9 @@ public class mainMenu : MonoBehaviour {
 	
 	
 	void Update () {
-		// The panel is shown only by loadlevel, which sets asy in the same call.
+		// The panel is shown only by loadlevel, which sets loading in the same call.
 		if(loadingpanel.activeSelf)
-			loadingSlider.value=asy.progress;
+			loadingSlider.value=loading.progress;
 	}	
 	
 	/// <summary>
@@ -79,7 +79,7 @@ public class mainMenu : MonoBehaviour {
 		// using the same +2 offset.
 		LevelManager.currlevel = index;
 		loadingpanel.SetActive (true);
-		asy=SceneManager.LoadSceneAsync(index + 2);
+		loading=SceneManager.LoadSceneAsync(index + 2);
 	}
 	public void Play(){
 		mainmenu.SetActive (false);
